@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Assets.Scripts.Utils.ExtensionMethods;
-using Game;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;

@@ -79,6 +79,7 @@ public class ActionData : MonoBehaviour
         allData.AddRange(flyerSubtypeData.GetData());
         allData.AddRange(destroyerSubtypeData.GetData());
         allData.AddRange(barrierSubtypeData.GetData());
+        allData.AddRange(splitterSubtypeData.GetData());
         allData.AddRange(kittyColaBallSubtypeData.GetData());
         
         comboSoundCounter = new int[ComboSoundDelays.Length];

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Utils.TimeScale;
-using Game.Events;
 
 public class ActionRoot : RootBase
 {

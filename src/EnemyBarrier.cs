@@ -4,7 +4,6 @@ using Spine.Unity;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using Assets.Scripts.Utils.ExtensionMethods;
-using Game;
 using Color = UnityEngine.Color;
 
 public class EnemyBarrier : AEnemy

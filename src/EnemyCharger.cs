@@ -1,4 +1,3 @@
-using Game;
 using UnityEngine;
 using Spine.Unity;
 using Assets.Scripts.Utils.ExtensionMethods;

@@ -2,7 +2,6 @@ using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
  using Assets.Scripts.Utils.ExtensionMethods;
- using Game;
  using Spine;
 
 public class EnemyCommon : AEnemy

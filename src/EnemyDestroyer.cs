@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Game;
 using Spine.Unity;
 using UnityEngine;
 using Assets.Scripts.Utils.ExtensionMethods;

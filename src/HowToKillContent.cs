@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Animations;
 
 /// <summary>
 /// Adds no behaviour of its own over the base step.

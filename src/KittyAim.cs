@@ -1,9 +1,6 @@
 using UnityEngine;
 using Spine.Unity;
-using Utils.Signals;
 using Spine;
- using Game.Events;
- using Utils.TimeScale;
 using Assets.Scripts.Utils.ExtensionMethods;
 
 [RequireComponent(typeof(KittyAimGraphics))]

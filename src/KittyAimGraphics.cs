@@ -2,8 +2,6 @@ using UnityEngine;
 using Spine.Unity;
 
  using Spine.Unity.Examples;
-using Game.Events;
-using Utils.TimeScale;
 
 public class KittyAimGraphics : ExtendedBehaviour
 {

@@ -2,10 +2,7 @@ using UnityEngine;
 using Spine.Unity;
 
  using DG.Tweening;
-using Game.Events;
 using Spine;
- using TrackingInfo;
-using Utils.TimeScale;
 
 [RequireComponent(typeof(KittyAim))]
 public class KittyController : MonoBehaviour
@@ -356,7 +353,7 @@ public class KittyController : MonoBehaviour
 
     private void PlayUltimateAttackSound()
     {
-        Game.AudioManager.PlaySound(AudioId.Zenlenix_Attack_VO);
+        Game.AudioManager.PlaySound(AudioId.Meoki_Attack_VO);
     }
 
     private void SetAnimation(string animationName, bool loop = false, float timeScale = -1)

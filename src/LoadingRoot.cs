@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using Utils.Sequencer;
- using Utils.TimeScale;
-using Game.Events;
 using UnityEngine.UI;
 
 public class LoadingRoot : RootBase

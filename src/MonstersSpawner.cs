@@ -301,7 +301,7 @@ public class MonstersSpawner : ExtendedBehaviour
         
         if (withCombo != ComboAllowedCheck.forbidCombo && score == false)
         {
-            if (withCombo == ComboAllowedCheck.normal)
+            if (withCombo == ComboAllowedCheck.allowCombo)
             {
                 Game.Events.Combo.Invoke(comboData, true);
             }

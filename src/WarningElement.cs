@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Utils.ExtensionMethods;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -40,7 +39,7 @@ public class WarningElement : APoolable
 	public void Init(e_WarningID requestedWarningID)
 	{
 		// None or an unknown ID returns before any tween, sound or position change.
-		if (requestedWarningID == e_WarningID.None) return;
+		if (requestedWarningID == e_WarningID.No_Warning) return;
 
 		var usedWarning = GetRequestedTextForWarning(requestedWarningID);
 		if (usedWarning == null) return;
