@@ -478,6 +478,7 @@ public class MonstersSpawner : ExtendedBehaviour
         }
         else
         {
+            currentRepeat = 0;
             var index = blockDatas.ToList().IndexOf(currentBlock);
             index = index + 1;
 
