@@ -101,6 +101,7 @@ public class ActionJobTests
         Assert.True(TestGame.Find<Image>("gameOverFade").color.a > 0.3f);
         Assert.NotNull(TestGame.Popup<RevivePopup>());
         Assert.Equal("40", TestGame.Find<Text>("lastScoreText").text);
+        Assert.Equal("forest", TestGame.Find<Spine.Unity.SkeletonGraphic>("animation").Skeleton.SkinName);
     }
 
     [Fact]
