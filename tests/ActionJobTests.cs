@@ -141,6 +141,7 @@ public class ActionJobTests
         var camera = Camera.main.transform.position;
         game.Run("click ultimateButton").Wait(0.85f);
         Assert.Equal(0, Game.Settings.ColaAmount);
+        Assert.Contains("[audio] Audio/Sound/Knight_VO/Attack", game.Output);
         Assert.All(blobs, b => Assert.True(b.IsPooled));
         Assert.Null(TestGame.Find("comboText"));
         Assert.Equal("", TestGame.Find<Text>("comboCountTextField").text);
