@@ -127,6 +127,7 @@ public class ActionJobTests
         Assert.Equal(1, TestGame.Find<CanvasGroup>("restartButton").alpha);
         var root = Game.Roots.ActionRoot;
         game.Run("click restartButton").Wait(1);
+        Assert.Null(TestGame.Popup<RevivePopup>());
         Assert.NotSame(root, Game.Roots.ActionRoot);
         Assert.Equal(GameState.Action, Game.StateManager.CurrentState);
     }
