@@ -245,7 +245,7 @@ public class KittyController : MonoBehaviour
 
 		if (health <= 0)
 		{
-			Kill();
+			Kill(enemy);
 		}
     }
 

@@ -97,6 +97,7 @@ public class ActionJobTests
         Assert.Contains("[audio] Audio/Music/defeat", game.Output);
         Assert.Contains("[devtodev] event WaveKiller value=", game.Output);
         Assert.Contains("[devtodev] event BlockKiller value=1", game.Output);
+        Assert.Contains("[devtodev] event BlobKiller value=EnemyCommon", game.Output);
         game.Wait(1.3f);
         Assert.True(TestGame.Find<Image>("gameOverFade").color.a > 0.3f);
         Assert.NotNull(TestGame.Popup<RevivePopup>());
