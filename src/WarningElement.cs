@@ -38,7 +38,7 @@ public class WarningElement : APoolable
 	
 	public void Init(e_WarningID requestedWarningID)
 	{
-		// None or an unknown ID returns before any tween, sound or position change.
+		// No_Warning or an unknown ID returns before any tween, sound or position change.
 		if (requestedWarningID == e_WarningID.No_Warning) return;
 
 		var usedWarning = GetRequestedTextForWarning(requestedWarningID);
