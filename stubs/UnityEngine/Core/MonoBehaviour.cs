@@ -39,7 +39,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Calls the method of that name, private or not, declared by the most derived class that
-        /// has one (walking up the base classes); false when none has.
+        /// has one (walking up the base classes); false when none has. What it throws is logged, as
+        /// the player does, and the caller goes on.
         /// </summary>
         internal bool CallMessage(string methodName, params object[] args)
         {
@@ -53,7 +54,14 @@ namespace UnityEngine
                 }
                 Messages[key] = method;
             }
-            method?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
+            try
+            {
+                method?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
+            }
+            catch (System.Exception exception)
+            {
+                Debug.LogException(exception);
+            }
             return method != null;
         }
     }
