@@ -101,12 +101,12 @@ public class GameHost
         var button = go == null ? null : go.GetComponent<Button>();
         if (button != null && button.interactable)
         {
-            button.onClick.Invoke();
+            Call(() => button.onClick.Invoke());
             return;
         }
         foreach (var handler in Handlers<IPointerClickHandler>(go).Where(h => !ReferenceEquals(h, button)))
         {
-            handler.OnPointerClick(new PointerEventData { position = Input.mousePosition });
+            Call(() => handler.OnPointerClick(new PointerEventData { position = Input.mousePosition }));
         }
     }
 
@@ -115,11 +115,11 @@ public class GameHost
         var pointer = new PointerEventData { position = Input.mousePosition };
         if (down)
         {
-            Handlers<IPointerDownHandler>(go).ForEach(h => h.OnPointerDown(pointer));
+            Handlers<IPointerDownHandler>(go).ForEach(h => Call(() => h.OnPointerDown(pointer)));
         }
         else
         {
-            Handlers<IPointerUpHandler>(go).ForEach(h => h.OnPointerUp(pointer));
+            Handlers<IPointerUpHandler>(go).ForEach(h => Call(() => h.OnPointerUp(pointer)));
         }
     }
 
@@ -129,18 +129,31 @@ public class GameHost
         var pointer = new PointerEventData { position = start };
         foreach (var handler in Handlers<IBeginDragHandler>(go))
         {
-            handler.OnBeginDrag(pointer);
+            Call(() => handler.OnBeginDrag(pointer));
         }
         pointer = new PointerEventData { position = start + delta, delta = delta };
         Input.mousePosition = pointer.position;
         foreach (var handler in Handlers<IDragHandler>(go))
         {
-            handler.OnDrag(pointer);
+            Call(() => handler.OnDrag(pointer));
         }
         pointer = new PointerEventData { position = start + delta };
         foreach (var handler in Handlers<IEndDragHandler>(go))
         {
-            handler.OnEndDrag(pointer);
+            Call(() => handler.OnEndDrag(pointer));
+        }
+    }
+
+    /// <summary>Calls a handler as the event system does: what it throws is logged and play goes on.</summary>
+    private static void Call(Action handler)
+    {
+        try
+        {
+            handler();
+        }
+        catch (Exception exception)
+        {
+            Debug.LogException(exception);
         }
     }
 
@@ -156,14 +169,19 @@ public class GameHost
 
     /// <summary>
     /// The active object of that name, the open popup's first; else a clickable one whose own or
-    /// child Text reads the name (the language items are clones named alike).
+    /// child Text reads the name (the language items are clones named alike). While a popup is open
+    /// its fade covers the rest; an object scaled to zero, or under one, is not there.
     /// </summary>
     private static GameObject Find(string name)
     {
-        var all = Active(LoadingScene.PopupLayer, 0).Concat(Player.SceneRoots.SelectMany(r => Active(r.transform, 0)))
-            .Concat(Player.AllRoots.SelectMany(r => Active(r.transform, 0))).Select(e => e.go).ToList();
-        var found = all.FirstOrDefault(go => go.name == name)
-            ?? all.FirstOrDefault(go => (go.GetComponent<Button>() != null || Handlers<IPointerClickHandler>(go).Count > 0)
+        var all = Active(LoadingScene.PopupLayer, 0);
+        if (!LoadingScene.PopupFade.activeSelf)
+        {
+            all = all.Concat(Player.SceneRoots.SelectMany(r => Active(r.transform, 0))).Concat(Player.AllRoots.SelectMany(r => Active(r.transform, 0)));
+        }
+        var shown = all.Select(e => e.go).Where(go => go.transform.lossyScale.x != 0 && go.transform.lossyScale.y != 0).ToList();
+        var found = shown.FirstOrDefault(go => go.name == name)
+            ?? shown.FirstOrDefault(go => (go.GetComponent<Button>() != null || Handlers<IPointerClickHandler>(go).Count > 0)
                 && go.GetComponentsInChildren<Text>().Any(t => t.text == name));
         if (found == null)
         {

@@ -10,6 +10,9 @@ public static class LoadingScene
     /// <summary>Where the popups open; the host reads the open popup from here.</summary>
     public static Transform PopupLayer { get; private set; }
 
+    /// <summary>The full-screen fade behind an open popup; the host lets no touch past it.</summary>
+    public static GameObject PopupFade { get; private set; }
+
     public static void Build()
     {
         var root = Builder.Root("Game", true);
@@ -20,6 +23,7 @@ public static class LoadingScene
         var fade = Builder.Button("popupFade", PopupLayer, null, "PopupFade", 0, 0, Screen.width, Screen.height);
         fade.GetComponent<Image>().color = new Color(0, 0, 0, 0.7f);
         fade.gameObject.SetActive(false);
+        PopupFade = fade.gameObject;
         var frame = Builder.Image("popupFrame", PopupLayer, "PopupFrame", 960, 1400).gameObject;
         frame.SetActive(false);
 
