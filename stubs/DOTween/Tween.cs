@@ -237,8 +237,6 @@ namespace DG.Tweening
     /// </summary>
     internal sealed class ShakeTweener : Tweener
     {
-        private static readonly System.Random random = new System.Random();
-
         private readonly Transform transform;
         private readonly float strength;
         private readonly int vibrato;
@@ -264,10 +262,10 @@ namespace DG.Tweening
             origin = transform.localPosition;
             int count = Math.Max(2, (int)Math.Round(vibrato * duration));
             offsets = new Vector3[count + 1];
-            double angle = random.NextDouble() * 360.0;
+            double angle = UnityEngine.Random.value * 360.0;
             for (int i = 1; i < count; i++)
             {
-                angle += 180.0 + (random.NextDouble() * 2.0 - 1.0) * randomness;
+                angle += 180.0 + (UnityEngine.Random.value * 2.0 - 1.0) * randomness;
                 float size = fadeOut ? strength * (count - i) / count : strength;
                 double radians = angle * Math.PI / 180.0;
                 offsets[i] = new Vector3((float)Math.Cos(radians) * size, (float)Math.Sin(radians) * size, 0f);
