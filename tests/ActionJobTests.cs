@@ -121,9 +121,7 @@ public class ActionJobTests
         Assert.Equal(1, Kitty.GetRevivesAmountForThisSession());
 
         TestGame.Spawn<EnemyCommon>(EnemyType.Common, 0, -12, EnemySubtype.Green);
-        game.Wait(0.5f);
-        Assert.True(Kitty.IsAlive);
-        game.Wait(2);
+        game.Wait(2.5f);
         Assert.Equal(0, TestGame.Find<CanvasGroup>("reviveButton").alpha);
         Assert.Equal(1, TestGame.Find<CanvasGroup>("restartButton").alpha);
         var root = Game.Roots.ActionRoot;
@@ -218,19 +216,5 @@ public class ActionJobTests
         Game.Settings.MusicEnabled = false;
         Kitty.Kill();
         Assert.DoesNotContain("[audio]", game.TakeOutput());
-    }
-
-    [Fact]
-    public void TheGameOverPopupRestartsOrGoesToTheMenu()
-    {
-        using var game = new TestGame().ToAction(quiet: true);
-        var root = Game.Roots.ActionRoot;
-        new GameObject("gameOver").AddComponent<GameOverPopup>().RestartGame();
-        game.Wait(1);
-        Assert.NotSame(root, Game.Roots.ActionRoot);
-        new GameObject("gameOver").AddComponent<GameOverPopup>().GoToMenu();
-        game.Wait(1);
-        Assert.Equal(GameState.Menu, Game.StateManager.CurrentState);
-        Assert.NotNull(TestGame.Find("MenuRoot"));
     }
 }

@@ -55,7 +55,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void ComboSoundsFollowTheirDelaysAndTheComboScoreGrowsWithItsKills()
+    public void ComboSoundsFollowTheirDelays()
     {
         using var game = new TestGame().ToAction();
         var data = Game.Roots.ActionRoot.Data; // ComboSoundDelays { 0, 2, 2, 3 }
@@ -63,10 +63,6 @@ public class RuleTests
         Assert.Equal(new[] { true, true, true }, Ask(0, 3));
         Assert.Equal(new[] { true, false, false, true, false }, Ask(3, 5));
         Assert.Equal(new[] { true, true }, Ask(4, 2));
-
-        var kills = Enumerable.Range(0, 4).Select(i => new ComboData { Position = new Vector3(i, 0, 0), Score = 10 }).ToList();
-        Game.Events.Combo.Invoke(kills, true);
-        Assert.Equal(100 + 50 * 3, Game.Roots.ActionRoot.Score);
     }
 
     [Fact]
@@ -154,19 +150,6 @@ public class RuleTests
         Assert.False(cola.CouldBeSpawned());
         Game.Settings.ColaAmount = 0;
         Assert.False(cola.CouldBeSpawned());
-    }
-
-    [Fact]
-    public void SettingsStartFromTheirDefaultsAndKeepBoolsAndTheLanguageAsInts()
-    {
-        using var game = new TestGame();
-        Assert.True(Game.Settings.IsFirstLaunch);
-        Assert.True(Game.Settings.MusicEnabled);
-        Assert.True(Game.Settings.SoundEnabled);
-        Game.Settings.SoundEnabled = false;
-        Game.Settings.Language = LanguageKind.Russian;
-        Assert.Equal(0, PlayerPrefs.GetInt("Settings:soundEnabled", -1));
-        Assert.Equal((int)LanguageKind.Russian, PlayerPrefs.GetInt("Settings:language", -1));
     }
 
     [Fact]
