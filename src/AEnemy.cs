@@ -186,6 +186,7 @@ public abstract class AEnemy : APoolable
     {
         gameObject.SetActive(true);
         skeleton.transform.LocalMoveTo(Vector3.zero);
+        base.OnPop();
     }
 
     /// <summary>

@@ -23,6 +23,7 @@ public class Arrow : APoolable
     private bool isFlying;
 
     private List<ComboData> killedEnemies = new List<ComboData>();
+    private List<AEnemy> hitEnemies = new List<AEnemy>();
 
     /// <summary>
     /// Resets flight state and trail so a reused arrow does not keep the speed or trail from its
@@ -102,6 +103,7 @@ public class Arrow : APoolable
         // A fresh list is assigned instead of being cleared, because the previous list may already
         // be held by a combo event.
         killedEnemies = new List<ComboData>();
+        hitEnemies.Clear();
         base.OnPop();
     }
 
@@ -162,11 +164,12 @@ public class Arrow : APoolable
     private void HitEnemy(AEnemy enemy)
     {
         // Each enemy counts at most once per flight, even though Stay fires every physics step.
-        if (killedEnemies.Any(data => data.Enemy == enemy))
+        if (hitEnemies.Contains(enemy))
         {
             return;
         }
         
+        hitEnemies.Add(enemy);
         enemy.TakeDamage(gameObject);
         // Only enemies whose health drops to zero or below are added to the combo.
         if (enemy.Health <= 0)

@@ -156,6 +156,7 @@ public class ComboElement : APoolable
         {
             gameObject.SetActive(true);
         }
+        base.OnPop();
     }
 
     public override void OnReturnedToPool() {

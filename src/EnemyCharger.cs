@@ -11,6 +11,7 @@ public class EnemyCharger : AEnemy
 
     private float cachedSpeed;
     private bool isCharged;
+    private TimerManager.Timer chargeTimer;
 
     #endregion COMMON_VARIABLES
 
@@ -24,11 +25,20 @@ public class EnemyCharger : AEnemy
 
     public override void OnReturnedToPool()
     {
-        
+        TimerManager.Stop(chargeTimer);
     }
     
+    /// <summary>
+    /// A null data entry sends the enemy straight back to the pool.
+    /// </summary>
     protected override void InitEnemyData(EnemyData data)
     {
+        if (data == null)
+        {
+            ReturnToPool();
+            return;
+        }
+
         isCharged = false;
         skeleton.initialSkinName = EnemyData.SkinName;
         skeleton.Initialize(true);
@@ -51,7 +61,7 @@ public class EnemyCharger : AEnemy
                 // close-to-player radius, since that check runs afterwards.
                 SetSpeed(0);
 
-                TimerManager.Start(this.EnemyData.ChargeTime,
+                chargeTimer = TimerManager.Start(this.EnemyData.ChargeTime,
                     () => { SetSpeed(EnemyData.AttackSpeed); }, TimeScaleLayer.Common)
                     .SetLayer(TimeScaleLayer.Enemy);
             }

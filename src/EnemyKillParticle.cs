@@ -27,6 +27,7 @@ public class EnemyKillParticle : APoolable
     public override void OnPop()
     {
         gameObject.SetActive(true);
+        base.OnPop();
     }
     
     public override void OnReturnedToPool()

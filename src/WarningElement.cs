@@ -146,6 +146,7 @@ public class WarningElement : APoolable
 			return;
 		}
 		gameObject.SetActive(true);
+		base.OnPop();
 	}
 		
 	public override void OnReturnedToPool()

@@ -49,6 +49,13 @@ public class ActionJobTests
         game.Wait(1);
         Assert.Equal(0, Count("Arrow(Clone)"));
         Assert.Equal(0, Count("EnemyKillParticle(Clone)"));
+
+        // The pooled blob comes back active, and a two-health blob survives one passing arrow.
+        var red = TestGame.Spawn<EnemyCommon>(EnemyType.Common, 0, 0, EnemySubtype.Red);
+        Assert.Same(blob, red);
+        Assert.False(red.IsPooled);
+        game.Shoot(0, 0).Wait(0.8f);
+        Assert.Equal(1, red.Health);
     }
 
     [Fact]

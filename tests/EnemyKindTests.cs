@@ -28,6 +28,16 @@ public class EnemyKindTests
     public void AChargerStopsInRangeThenChargesTheKitty()
     {
         using var game = new TestGame().ToAction(quiet: true);
+        // Killed while stopped, a pooled charger comes back out of range at its walking speed.
+        var stopped = TestGame.Spawn<EnemyCharger>(EnemyType.Charger, 4, 0);
+        game.Wait(0.5f);
+        stopped.Kill();
+        game.Wait(0.5f);
+        Assert.Same(stopped, TestGame.Spawn<EnemyCharger>(EnemyType.Charger, 4, 5));
+        game.Wait(0.5f);
+        Assert.Equal(0.075f, stopped.GetSpeed(), 4);
+        stopped.Kill();
+
         var charger = TestGame.Spawn<EnemyCharger>(EnemyType.Charger, 4, 0);
         game.Wait(1);
         Assert.Equal(0, charger.GetSpeed());
