@@ -39,10 +39,7 @@ public class EnemyKittyColaBallData : EnemyData
             int randomChanse;
             if (Game.Settings.ColaAmount == 0)
             {
-                // The seed comes from the current millisecond, so two calls in the same
-                // millisecond get the same roll.
-                System.Random rndForNoColas = new System.Random(DateTime.Now.Millisecond);
-                randomChanse = rndForNoColas.Next(0, 101);
+                randomChanse = UnityEngine.Random.Range(0, 101);
                 if (randomChanse > KittyColaBallChanceNoColas)
                 {
                     return false;
@@ -50,8 +47,7 @@ public class EnemyKittyColaBallData : EnemyData
             }
             else
             {
-                System.Random rndForSomeColas = new System.Random(DateTime.Now.Millisecond);
-                randomChanse = rndForSomeColas.Next(0, 101);
+                randomChanse = UnityEngine.Random.Range(0, 101);
                 if (randomChanse > KittyColaBallChanceIfHasSome)
                 {
                     return false;

@@ -30,9 +30,9 @@ public class EnemySplitter : AEnemy {
         
         enemiesToSpawn = new List<EnemyData>();
         var enemiesToSpawnData = Game.Roots.ActionRoot.Data.GetEnemyDataByTypeAndSubType(EnemyData.spawnType, EnemyData.spawnSubType);
-        // The loop bound is re-evaluated on each pass, so RandomTo is rerolled every iteration.
-        // Math.Max makes at least one pass.
-        for (var i = 0; i < Math.Max(EnemyData.spawnAmount.RandomTo(), 1); ++i)
+        // The child count is drawn once; Math.Max makes at least one pass.
+        var amount = Math.Max(EnemyData.spawnAmount.RandomTo(), 1);
+        for (var i = 0; i < amount; ++i)
         {
             enemiesToSpawn.Add(enemiesToSpawnData.RandomData());
         }

@@ -442,8 +442,11 @@ public class MonstersSpawner : ExtendedBehaviour
 
     public void SpawnEnemy(EnemySubtype type, int count = 1)
     {
-        var data = Game.Roots.ActionRoot.Data.GetEnemyDataBySubType(type).RandomData();
-        SpawnEnemy(data);
+        for (var i = 0; i < count; i++)
+        {
+            var data = Game.Roots.ActionRoot.Data.GetEnemyDataBySubType(type).RandomData();
+            SpawnEnemy(data);
+        }
     }
     
     void SpawnRandomEnemy()
@@ -454,8 +457,11 @@ public class MonstersSpawner : ExtendedBehaviour
     
     public void SpawnEnemy(EnemyType type, int count = 1)
     {
-        var data = Game.Roots.ActionRoot.Data.GetEnemyDataByType(type).RandomData();
-        SpawnEnemy(data);
+        for (var i = 0; i < count; i++)
+        {
+            var data = Game.Roots.ActionRoot.Data.GetEnemyDataByType(type).RandomData();
+            SpawnEnemy(data);
+        }
     }
     
     #endregion

@@ -31,11 +31,10 @@ public class RandomWave : EnemiesWave
                 
             }).ToList();
 
-            // When the type filter matches nothing, the whole quality list is assigned, but this
-            // group spawns nothing.
+            // When the type filter matches nothing, the group spawns from the whole quality list.
             if (searchReq.Count == 0)
                 searchReq = list;
-            else
+            
             {
                 var waveList = new List<EnemyData>();
             
