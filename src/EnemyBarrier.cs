@@ -14,6 +14,8 @@ public class EnemyBarrier : AEnemy
 
     #endregion PROPERTIES
 
+    private Material ownMaterial;
+
     #region INIT&UPDATE_METHODS
 
     protected override void InitEnemyData(EnemyData data)
@@ -21,9 +23,10 @@ public class EnemyBarrier : AEnemy
         var mouse = skeleton.gameObject.GetComponent<MeshRenderer>();
         if (mouse != null && mouse.sharedMaterial != null)
         {
-            // The material is copied so the fade-in changes only this barrier and not others that
-            // share the material.
-            mouse.sharedMaterial = new Material(mouse.sharedMaterial);
+            // The material is copied once per instance so the fade-in changes only this barrier and
+            // not others that share the material.
+            if (ownMaterial == null)
+                ownMaterial = mouse.sharedMaterial = new Material(mouse.sharedMaterial);
             mouse.sharedMaterial.color = mouse.sharedMaterial.color.WithAlpha(0);
             mouse.sharedMaterial.DOKill();
             mouse.sharedMaterial.DOFade(1, 0.3f);

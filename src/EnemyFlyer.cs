@@ -7,6 +7,7 @@ public class EnemyFlyer : AEnemy
     [Header("EnemyFlyer")] 
     private bool isInStun = true;
     private float cachedSpeed;
+    private Material ownMaterial;
     
     private EnemyFlyerData EnemyData => base.EnemyData as EnemyFlyerData;
 
@@ -49,9 +50,10 @@ public class EnemyFlyer : AEnemy
         var materialHolder = skeleton.gameObject.GetComponent<MeshRenderer>();
         if (materialHolder != null && materialHolder.sharedMaterial != null)
         {
-            // Each flyer gets its own material copy before fading, so a fade on one instance never
-            // touches the shared asset used by others.
-            materialHolder.sharedMaterial = new Material(materialHolder.sharedMaterial);
+            // Each flyer gets its own material copy, once, before fading, so a fade on one instance
+            // never touches the shared asset used by others.
+            if (ownMaterial == null)
+                ownMaterial = materialHolder.sharedMaterial = new Material(materialHolder.sharedMaterial);
             materialHolder.sharedMaterial.color = materialHolder.sharedMaterial.color.WithAlpha(0);
             materialHolder.sharedMaterial.DOKill();
             materialHolder.sharedMaterial.DOFade(1, 0.3f);

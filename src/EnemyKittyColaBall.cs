@@ -5,15 +5,17 @@ using UnityEngine;
 public class EnemyKittyColaBall : AEnemy
 {
     private EnemyKittyColaBallData EnemyData => base.EnemyData as EnemyKittyColaBallData;
+    private Material ownMaterial;
 
     protected override void InitEnemyData(EnemyData data)
     {
         var materialHolder = skeleton.gameObject.GetComponent<MeshRenderer>();
         if (materialHolder != null && materialHolder.sharedMaterial != null)
         {
-            // The shared material is copied before its alpha is set to 0, so one ball's fade-in
+            // The shared material is copied once before its alpha is set to 0, so one ball's fade-in
             // does not change other balls.
-            materialHolder.sharedMaterial = new Material(materialHolder.sharedMaterial);
+            if (ownMaterial == null)
+                ownMaterial = materialHolder.sharedMaterial = new Material(materialHolder.sharedMaterial);
             materialHolder.sharedMaterial.color = materialHolder.sharedMaterial.color.WithAlpha(0);
             materialHolder.sharedMaterial.DOKill();
             materialHolder.sharedMaterial.DOFade(1, 0.15f);
