@@ -12,6 +12,7 @@ public class InfoPopup : GenericPopup
 	[SerializeField] private ScrollRectExtended scrollRect;
 
 	private Tween autoScrollTween;
+	private IEnumerator autoScroll;
 	
 	public override void Activate(object data)
 	{
@@ -25,8 +26,10 @@ public class InfoPopup : GenericPopup
 
 	private void StartCoroutineScroll()
 	{
-		Game.CoroutineProvider.StopCoroutine(StartAutoScroll());
-		Game.CoroutineProvider.StartCoroutine(StartAutoScroll());
+		if (autoScroll != null)
+			Game.CoroutineProvider.StopCoroutine(autoScroll);
+		autoScroll = StartAutoScroll();
+		Game.CoroutineProvider.StartCoroutine(autoScroll);
 	}
 	
 	private IEnumerator StartAutoScroll()
@@ -45,7 +48,8 @@ public class InfoPopup : GenericPopup
 	
 	private void OnPointerDown()
 	{
-		// A touch stops auto-scroll so it does not fight the drag.
+		// A touch stops auto-scroll, or its pending start, so it does not fight the drag.
+		Game.CoroutineProvider.StopCoroutine(autoScroll);
 		autoScrollTween.Kill();
 	}
 	

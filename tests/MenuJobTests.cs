@@ -100,8 +100,11 @@ public class MenuJobTests
     public void InfoCreditsScrollByThemselvesAndStopWhileTouched()
     {
         using var game = new TestGame().ToMenu();
-        game.Run("click OnInfoClick").Wait(1.5f);
+        game.Run("click OnInfoClick").Wait(0.5f);
         var content = TestGame.Find<RectTransform>("content");
+        game.Run("down 540 960 scrollRect").Wait(1);
+        Assert.Equal(0, content.anchoredPosition.y);
+        game.Run("up 540 960 scrollRect").Wait(1.5f);
         Assert.True(content.anchoredPosition.y > 0);
 
         game.Run("down 540 960 scrollRect").Wait(0.1f);
