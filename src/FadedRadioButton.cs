@@ -24,7 +24,7 @@ public class FadedRadioButton : MonoBehaviour
     {
         var viewWidth = scrollRect.GetComponent<RectTransform>().sizeDelta.x;
         // The view's centre in content units, as HorizontalScrollSnap measures it.
-        var viewCentre = scrollRect.content.sizeDelta.x * scrollRect.horizontalNormalizedPosition + viewWidth / 2;
+        var viewCentre = (scrollRect.content.sizeDelta.x - viewWidth) * scrollRect.horizontalNormalizedPosition + viewWidth / 2;
         var distance = Mathf.Abs(item.anchoredPosition.x - viewCentre);
         canvasGroup.alpha = 1f - (1f - minAlpha) * Mathf.Clamp01(distance / viewWidth);
     }

@@ -51,9 +51,9 @@ public class HorizontalScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHa
 	{
 		var halfViewportWidth = GetComponent<RectTransform>().sizeDelta.x / 2;
 		var normScrollPos = scrollRect.horizontalNormalizedPosition;
-		// Viewport centre in content units. For example, contentSize 2000, normalized position
-		// 0.25 and half width 300 give 800.
-		var currentScrollPos = contentSize * normScrollPos + halfViewportWidth;
+		// Viewport centre in content units; the normalized range is the content less the viewport.
+		// For example, contentSize 2000, normalized position 0.25 and half width 300 give 650.
+		var currentScrollPos = (contentSize - 2 * halfViewportWidth) * normScrollPos + halfViewportWidth;
 		// At least one child is needed, because index 0 is read below even when nothing was found.
 		var nearestElement = 0;
 		var minDistanceToScrollPos = float.MaxValue;
@@ -72,7 +72,7 @@ public class HorizontalScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHa
 
 		// Inverse of the centre calculation, so that the chosen item lands in the viewport centre.
 		// Clamp01 keeps edge items from asking past either end.
-		var elementNormPos = (items[nearestElement].anchoredPosition.x - halfViewportWidth) / contentSize;
+		var elementNormPos = (items[nearestElement].anchoredPosition.x - halfViewportWidth) / (contentSize - 2 * halfViewportWidth);
 		elementNormPos = Mathf.Clamp01(elementNormPos);
 		tweener = DOTween.To(() => scrollRect.horizontalNormalizedPosition,
 			(float v) => scrollRect.horizontalNormalizedPosition = v,

@@ -78,12 +78,12 @@ public static class Popups
         popup.Set("text", Builder.Text("text", popup.transform, "")).Set("maxTicks", 3).Set("timeForResume", 3f);
     }
 
-    /// <summary>Three pages a view wide: the content is stretched over the view and scrolls two widths.</summary>
+    /// <summary>Three pages a view wide: the content is three views wide and scrolls two widths.</summary>
     private static void Help()
     {
         var popup = Popup<HelpPopup>(PopupId.Help);
         var scrollRect = Builder.Ui("scrollRect", popup.transform, 900, 1100).gameObject.AddComponent<ScrollRect>();
-        scrollRect.content = Builder.Ui("content", scrollRect.transform, 1800, 0);
+        scrollRect.content = Builder.Ui("content", scrollRect.transform, 2700, 0);
         for (int i = 0; i < 3; i++)
         {
             Builder.Image("page" + (i + 1), scrollRect.content, "HelpPage" + (i + 1), 900, 1100, 450 + 900 * i);

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.UI.ScrollRect, horizontal scrolling only (the engine is not among the
-// sources): the content is stretched over the viewport, so content.sizeDelta.x is how far it scrolls;
-// horizontalNormalizedPosition = -content.anchoredPosition.x / content.sizeDelta.x. Setting it or dragging
-// moves the content and raises onValueChanged with (horizontalNormalizedPosition, 0).
+// sources): the view is this object's rect, and the content scrolls by its width less the view's;
+// horizontalNormalizedPosition = -content.anchoredPosition.x / that range. Setting it or dragging moves
+// the content and raises onValueChanged with (horizontalNormalizedPosition, 0).
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -19,9 +19,11 @@ namespace UnityEngine.UI
 
         public float horizontalNormalizedPosition
         {
-            get => content.sizeDelta.x == 0f ? 0f : -content.anchoredPosition.x / content.sizeDelta.x;
-            set => MoveContentTo(-value * content.sizeDelta.x);
+            get => ScrollRange <= 0f ? 0f : -content.anchoredPosition.x / ScrollRange;
+            set => MoveContentTo(-value * ScrollRange);
         }
+
+        private float ScrollRange => content.sizeDelta.x - GetComponent<RectTransform>().sizeDelta.x;
 
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
