@@ -162,14 +162,14 @@ public class ActionUIHandler : ExtendedBehaviour
     /// </summary>
     private void OnTutorialHide(GameObject tutorialStepObject)
     {
-        if (currentTutorialStep.Equals(tutorialStepObject))
+        if (currentTutorialStep == tutorialStepObject)
         {
             Destroy(tutorialStepObject);
             tutorialSteps.RemoveAt(0);
             currentTutorialStep = null;
         }
 
-        if (tutorialSteps.Count > 0)
+        if (currentTutorialStep == null && tutorialSteps.Count > 0)
         {
             InstantiateTutorialStep();
         }
@@ -258,8 +258,8 @@ public class ActionUIHandler : ExtendedBehaviour
             .Append(arrowReloadImage.material.DOFloat(0, "_Alpha", 0.05f))
             .Append(arrowReloadImage.material.DOFloat(0, "_Slider", 0.01f))
             .Append(arrowReloadImage.material.DOFloat(1, "_Alpha", 0.01f))
-            .Append(arrowReloadImage.material.DOFloat(1, "_Slider", Game.Roots.ActionRoot.Data.KittyShootCooldown))
-            .SetEase(Ease.InQuad)
+            .Append(arrowReloadImage.material.DOFloat(1, "_Slider", Game.Roots.ActionRoot.Data.KittyShootCooldown)
+                .SetEase(Ease.InQuad))
             .Append(arrowReloadParent.DOScale(1.1f, 0.1f))
             .Append(arrowReloadParent.DOScale(1, 0.2f));
     }

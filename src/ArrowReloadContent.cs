@@ -58,8 +58,14 @@ public class ArrowReloadContent : TutorialStepContent
             .Append(arrowReloadImage.material.DOFloat(0, "_Alpha", 0.05f))
             .Append(arrowReloadImage.material.DOFloat(0, "_Slider", 0.01f))
             .Append(arrowReloadImage.material.DOFloat(1, "_Alpha", 0.01f))
-            .Append(arrowReloadImage.material.DOFloat(1, "_Slider", Game.Roots.ActionRoot.Data.KittyShootCooldown)).SetEase(Ease.InQuad)
+            .Append(arrowReloadImage.material.DOFloat(1, "_Slider", Game.Roots.ActionRoot.Data.KittyShootCooldown).SetEase(Ease.InQuad))
             .Append(arrowReloadParent.DOScale(1.1f, 0.1f))
             .Append(arrowReloadParent.DOScale(1f, 0.2f));
+    }
+
+    private void OnDestroy()
+    {
+        // The endless sequence ends with the step.
+        arrowReloadSeq.Kill();
     }
 }

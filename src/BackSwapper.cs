@@ -10,8 +10,8 @@ public class BackSwapper : MonoBehaviour
     private Transform decorSprite;
     
     /// <summary>
-    /// Each call lowers sorting order by one, so a fading background is drawn behind the one fading
-    /// in.
+    /// Each call lowers sorting order by one and FadeIn raises it back, so a fading background is
+    /// drawn behind the one fading in.
     /// </summary>
     public virtual void FadeOut(float time = 3)
     {
@@ -26,6 +26,7 @@ public class BackSwapper : MonoBehaviour
     public virtual void FadeIn(float time = 3)
     {
         foreach (var renderer in renderers) {
+            renderer.sortingOrder = renderer.sortingOrder+1;
             renderer.DOFade(1f, time);
         }
         decorSprite.DOScale(1f, time * 0.7f);

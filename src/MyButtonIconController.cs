@@ -48,9 +48,8 @@ public class MyButtonIconController :  MonoBehaviour, IPointerDownHandler, IPoin
 	
 	private void MoveUp()
 	{
-		if (relatedButton != null && !relatedButton.interactable) return;
-		// Only a prior press undoes the offset, so an exit followed by a release restores the
-		// icons once.
+		// Only a prior press undoes the offset, even if the button stopped being interactable
+		// meanwhile, so an exit followed by a release restores the icons once.
 		if (!isPressed) return;
 		isPressed = false;
 		
