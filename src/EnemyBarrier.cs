@@ -20,16 +20,16 @@ public class EnemyBarrier : AEnemy
 
     protected override void InitEnemyData(EnemyData data)
     {
-        var mouse = skeleton.gameObject.GetComponent<MeshRenderer>();
-        if (mouse != null && mouse.sharedMaterial != null)
+        var materialHolder = skeleton.gameObject.GetComponent<MeshRenderer>();
+        if (materialHolder != null && materialHolder.sharedMaterial != null)
         {
             // The material is copied once per instance so the fade-in changes only this barrier and
             // not others that share the material.
             if (ownMaterial == null)
-                ownMaterial = mouse.sharedMaterial = new Material(mouse.sharedMaterial);
-            mouse.sharedMaterial.color = mouse.sharedMaterial.color.WithAlpha(0);
-            mouse.sharedMaterial.DOKill();
-            mouse.sharedMaterial.DOFade(1, 0.3f);
+                ownMaterial = materialHolder.sharedMaterial = new Material(materialHolder.sharedMaterial);
+            materialHolder.sharedMaterial.color = materialHolder.sharedMaterial.color.WithAlpha(0);
+            materialHolder.sharedMaterial.DOKill();
+            materialHolder.sharedMaterial.DOFade(1, 0.3f);
         }
 
         // Stops tweens left over from a previous use of this pooled instance before the spawn
