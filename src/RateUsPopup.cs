@@ -10,8 +10,8 @@ public class RateUsPopup : GenericPopup
 	public void OnRateClick()
 	{
 		Application.OpenURL("https://play.google.com/store/apps/details?id=com.DorriTia.Kitty");
-		// Rating stores 3 here; Later leaves the count unchanged.
-		Game.Settings.RateUsRequestsCount = 3;
+		// Rating uses up the allowed requests; Later leaves the count unchanged.
+		Game.Settings.RateUsRequestsCount = RateUsController.ALLOWED_RATE_US_PER_PLAYER;
 
 		CloseSelf();
 	}
