@@ -114,7 +114,7 @@ public class KittyAim : ExtendedBehaviour
 	void CalculateAimData()
 	{
         aimData.FirePoint = bowBone.GetWorldPosition(aimStartTransform);
-        aimData.AimPoint = (Vector3)GetAimPoint();
+        aimData.AimPoint = GetAimPoint();
 		aimData.Direction = aimData.AimPoint.normalized;
 	}
 
@@ -129,8 +129,7 @@ public class KittyAim : ExtendedBehaviour
 
 	Vector2 GetAimPoint()
 	{
-		Vector3 dir = camera.ScreenToWorldPoint(Input.mousePosition);
-		return GetAimPoint(dir);
+		return GetAimPoint(camera.ScreenToWorldPoint(Input.mousePosition));
 	}
 
 	/// <summary>
@@ -149,8 +148,7 @@ public class KittyAim : ExtendedBehaviour
 			angle = (maxRotationAngle / 2f) * Mathf.Sign(angle);
 		}
 
-		Vector2 newPosition = angle.ToDirection(Vector3.up) * dist;
-		return newPosition;
+		return angle.ToDirection(Vector3.up) * dist;
 	}
 
 	public AimData GetAimData()

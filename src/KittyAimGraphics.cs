@@ -32,7 +32,7 @@ public class KittyAimGraphics : ExtendedBehaviour
 	{
 		// Moves 70% of the way per frame at 60 fps; the deltaTime factor keeps the pace similar at
 		// other frame rates.
-		bowBone.SetPosition(Vector2.Lerp(bowBone.GetLocalPosition(), (Vector2)aimData.AimPoint, 0.7f * Time.deltaTime * 60));
+		bowBone.SetPosition(Vector2.Lerp(bowBone.GetLocalPosition(), aimData.AimPoint, 0.7f * Time.deltaTime * 60));
 	}
 
 	public void OnPointerUp(KittyAim.AimData aimData)
@@ -42,6 +42,6 @@ public class KittyAimGraphics : ExtendedBehaviour
 
 	public Vector3 GetDir()
 	{
-		return (Vector3)bowBone.GetLocalPosition().normalized;
+		return bowBone.GetLocalPosition().normalized;
 	}
 }
