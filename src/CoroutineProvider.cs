@@ -16,9 +16,7 @@ public class CoroutineProvider
 
    public Coroutine StartCoroutine(IEnumerator enumerator)
    {
-      Coroutine coroutine = monoBehaviour.StartCoroutine(enumerator);
-      
-      return coroutine;
+      return monoBehaviour.StartCoroutine(enumerator);
    }
 
    /// <summary>

@@ -6,11 +6,6 @@ public class GameOverPopup : GenericPopup
 	public override void Activate(object data)
 	{
 		base.Activate(data);
-		// Payloads that are not an int, including null, are ignored.
-		if (data is int)
-		{
-			int soulsEarned = (int) data;
-		}
 	}
 
 	public void RestartGame()

@@ -172,9 +172,7 @@ public class KittyController : MonoBehaviour
 
         currentArrow.Initialize(bowBone.GetWorldPosition(kittySkeleton.transform), kittyAim.GetBowDir());
 
-        string animationName = stringAnimName;
-        float speed = defaultAnimScale * 2;
-        SetAnimation(animationName, false, speed);
+        SetAnimation(stringAnimName, false, defaultAnimScale * 2);
 
         // The nocked arrow is shown flat until AnimateArrowReload tweens it back to full scale.
         arrowBone.ScaleX = 0.5f;

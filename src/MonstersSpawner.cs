@@ -271,13 +271,11 @@ public class MonstersSpawner : ExtendedBehaviour
             score = true;
         }
 
-        var recalcCount = 0;
         // Targets are collected first, because RemoveEnemy changes activeEnemyList, and that would
         // break the foreach.
         var enemiesToKill = new List<AEnemy>();
         foreach (var enemy in activeEnemyList)
         {
-            recalcCount ++;
             if ((immunityCheck == EnemyRenlaniaImmunityCheck.respectImmunity) && enemy.EnemyData.ImmuneToRenlaniaAttack == true )
             {
                 continue;

@@ -102,8 +102,7 @@ public class WarningElement : APoolable
 	{
 		// World origin projected to pixels, divided by scaleFactor for canvas units. Pixel (540,
 		// 960) at scale 2 gives (270, 480).
-		var worldPos = new Vector3(0f, 0f, 0f);
-		var screenPos = Camera.main.WorldToScreenPoint(worldPos);
+		var screenPos = Camera.main.WorldToScreenPoint(Vector3.zero);
 		
 		GetComponent<RectTransform>().MoveTo((screenPos.ToV2FromXY()) / canvas.scaleFactor);
 	}
