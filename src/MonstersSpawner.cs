@@ -123,11 +123,11 @@ public class MonstersSpawner : ExtendedBehaviour
             //nothing to reduce
             return;
         }
-        var goBackFromCurrentBlockBy = new System.Random(DateTime.Now.Millisecond);
+        var random = new System.Random(DateTime.Now.Millisecond);
         // Next(1, 4) yields 1 to 3. For example, block 6 minus 3 gives block 3, and a result below
         // 2 is raised to 2.
-        var result = goBackFromCurrentBlockBy.Next(1, 4);
-        var actualBlockNum = blockNum - result ;
+        var goBackFromCurrentBlockBy = random.Next(1, 4);
+        var actualBlockNum = blockNum - goBackFromCurrentBlockBy ;
         if (actualBlockNum <= 2)
         {
             actualBlockNum = 2;
@@ -263,12 +263,12 @@ public class MonstersSpawner : ExtendedBehaviour
         var i = 0;
         var comboData = new List<ComboData>();
 
-        var score = false;
+        var ignoreScore = false;
         
         if (addScore == ScoreCheck.forbidAddScore)
         {   
             // ScoreCheck.forbidAddScore maps to true because Kill takes an "ignore score" flag.
-            score = true;
+            ignoreScore = true;
         }
 
         // Targets are collected first, because RemoveEnemy changes activeEnemyList, and that would
@@ -288,8 +288,8 @@ public class MonstersSpawner : ExtendedBehaviour
         }
         foreach (var enemy in enemiesToKill)
         {
-            enemy.Kill(true, score);
-            RemoveEnemy(enemy, score);
+            enemy.Kill(true, ignoreScore);
+            RemoveEnemy(enemy, ignoreScore);
             i++;
         }
 
@@ -297,7 +297,7 @@ public class MonstersSpawner : ExtendedBehaviour
         if (i < Game.Roots.ActionRoot.Data.KillsForCombo)
             return;
         
-        if (withCombo != ComboAllowedCheck.forbidCombo && score == false)
+        if (withCombo != ComboAllowedCheck.forbidCombo && ignoreScore == false)
         {
             if (withCombo == ComboAllowedCheck.allowCombo)
             {
