@@ -116,7 +116,7 @@ public class ComboElement : APoolable
         }
     }
     
-    private void UpdateTween(float obj) {
+    private void UpdateTween(float timeScale) {
         if (!tweens.IsEmpty()) {
             tweens.ForEach((tween) => {
                 // Tweens follow the Enemy layer's scale, while the hide timer runs on the Common

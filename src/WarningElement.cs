@@ -107,7 +107,7 @@ public class WarningElement : APoolable
 		GetComponent<RectTransform>().MoveTo((screenPos.ToV2FromXY()) / canvas.scaleFactor);
 	}
 
-	private void UpdateTween(float obj)
+	private void UpdateTween(float timeScale)
 	{
 		if (tweens.IsEmpty())
 		{
