@@ -321,7 +321,7 @@ public class MonstersSpawner : ExtendedBehaviour
     
     public void SpawnEnemy(EnemyData enemyData)
     {
-        // The cast to null picks the Vector2? overload. Without it, the call would resolve back to
+        // The null argument picks the Vector2? overload. Without it, the call would resolve back to
         // this method.
         SpawnEnemy(enemyData, null);
     }
