@@ -169,7 +169,7 @@ public class MonstersSpawner : ExtendedBehaviour
     {
         var array = (EnemyType[])Enum.GetValues(typeof(EnemyType));
         // Leftover debug helper. It picks any enum value uniformly, including Bonus-like types.
-        return array.GetValue(array.Length.RandomTo()) as EnemyType? ?? EnemyType.Common;
+        return array[array.Length.RandomTo()];
     }
     
     void RecursiveTimer(int step)
