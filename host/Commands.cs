@@ -14,7 +14,7 @@ using UnityEngine.UI;
 public class GameHost
 {
     private const int FramesPerSecond = 60;
-    private static readonly Dictionary<string, int> Arguments = new Dictionary<string, int>
+    private static readonly Dictionary<string, int> ArgumentCounts = new Dictionary<string, int>
     {
         { "wait", 1 }, { "click", 1 }, { "down", 2 }, { "move", 2 }, { "up", 2 }, { "drag", 3 }, { "show", 0 }, { "quit", 0 },
     };
@@ -55,7 +55,7 @@ public class GameHost
         }
         // Numbers: wait's seconds, the pointer's X Y, the drag's DX DY.
         var numbers = args.Skip(args[0] == "drag" ? 2 : 1).Select(a => float.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : float.NaN).ToArray();
-        if (!Arguments.TryGetValue(args[0], out var count) || args.Length <= count
+        if (!ArgumentCounts.TryGetValue(args[0], out var count) || args.Length <= count
             || (args[0] != "click" && numbers.Take(args[0] == "drag" ? 2 : count).Any(float.IsNaN)))
         {
             Console.WriteLine("? " + line);
@@ -237,7 +237,7 @@ public class GameHost
         var graphic = go.GetComponent<Graphic>();
         if (graphic != null && graphic.color.a < 1)
         {
-            s += " opacity=" + N(graphic.color.a);
+            s += " opacity=" + Format(graphic.color.a);
         }
         var button = go.GetComponent<Button>();
         if (button != null && !button.interactable)
@@ -247,21 +247,21 @@ public class GameHost
         var group = go.GetComponent<CanvasGroup>();
         if (group != null)
         {
-            s += " alpha=" + N(group.alpha);
+            s += " alpha=" + Format(group.alpha);
         }
         var scrollRect = go.GetComponent<ScrollRect>();
         if (scrollRect != null)
         {
-            s += " scroll=(" + N(scrollRect.content.anchoredPosition.x) + ", " + N(scrollRect.content.anchoredPosition.y) + ")";
+            s += " scroll=(" + Format(scrollRect.content.anchoredPosition.x) + ", " + Format(scrollRect.content.anchoredPosition.y) + ")";
         }
         if (go.GetComponent<Collider2D>() != null)
         {
-            s += " pos=(" + N(go.transform.position.x) + ", " + N(go.transform.position.y) + ")";
+            s += " pos=(" + Format(go.transform.position.x) + ", " + Format(go.transform.position.y) + ")";
         }
         return s;
     }
 
-    private static string N(float f)
+    private static string Format(float f)
     {
         // Whatever rounds to zero reads 0.00, not -0.00.
         return (Math.Abs(f) < 0.005f ? 0f : f).ToString("0.00", CultureInfo.InvariantCulture);

@@ -37,7 +37,7 @@ public static class Popups
         return popup;
     }
 
-    private static void Close(GenericPopup popup)
+    private static void AddCloseButton(GenericPopup popup)
     {
         Builder.Button("CloseSelf", popup.transform, popup.CloseSelf, "CloseButton", 400, 600, 100, 100);
     }
@@ -61,7 +61,7 @@ public static class Popups
             .Set("musicToggle", Toggle("musicToggle", t, popup.OnMusicChanged, "Music", -150))
             .Set("soundToggle", Toggle("soundToggle", t, popup.OnSoundChanged, "Sound", 150))
             .Set("debugButton", Builder.Button("debugButton", t, popup.OnDebugSettingsClick, "DebugButton", 0, -400).gameObject);
-        Close(popup);
+        AddCloseButton(popup);
     }
 
     private static MyToggleController Toggle(string name, Transform parent, UnityAction<bool> onChanged, string sprite, float x)
@@ -95,7 +95,7 @@ public static class Popups
         var fadedRadioButton = dot.AddComponent<FadedRadioButton>().Set("canvasGroup", dot.AddComponent<CanvasGroup>());
         Builder.Ui("scrollIndicator", popup.transform, 300, 60, 0, -600).gameObject.AddComponent<HelpPopupScrollIndicator>()
             .Set("itemPrefab", fadedRadioButton).Set("scrollRect", scrollRect);
-        Close(popup);
+        AddCloseButton(popup);
     }
 
     private static void Info()
@@ -108,7 +108,7 @@ public static class Popups
         Builder.Text("credits", scrollRect.content, "Thanks for playing!");
         popup.Set("autoScrollSpeed", 100f).Set("scrollCurve", new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)))
             .Set("content", scrollRect.content).Set("scrollRect", scrollRect);
-        Close(popup);
+        AddCloseButton(popup);
     }
 
     private static void RateUs()
@@ -132,7 +132,7 @@ public static class Popups
             .Set("colaItemPrefab", colaItem)
             .Set("fullColaSprite", new Sprite("ColaFull"))
             .Set("emptyColaSprite", new Sprite("ColaEmpty"));
-        Close(popup);
+        AddCloseButton(popup);
     }
 
     private static void Revive()
@@ -150,12 +150,12 @@ public static class Popups
         popup.Set("minScoreToRevive", 1).Set("animation", blob).Set("animationTime", 3f).Set("backNames", backNames)
             .Set("bestScoreText", Builder.Text("bestScoreText", t, "", 0, 600))
             .Set("lastScoreText", Builder.Text("lastScoreText", t, "", 0, 500))
-            .Set("reviveButton", Group("reviveButton", t, popup.OnReviveClick, 0))
-            .Set("homeButton", Group("homeButton", t, popup.OnHomeClick, -250))
-            .Set("restartButton", Group("restartButton", t, popup.OnRestartClick, 250));
+            .Set("reviveButton", FadingButton("reviveButton", t, popup.OnReviveClick, 0))
+            .Set("homeButton", FadingButton("homeButton", t, popup.OnHomeClick, -250))
+            .Set("restartButton", FadingButton("restartButton", t, popup.OnRestartClick, 250));
     }
 
-    private static CanvasGroup Group(string name, Transform parent, UnityAction onClick, float x)
+    private static CanvasGroup FadingButton(string name, Transform parent, UnityAction onClick, float x)
     {
         return Builder.Button(name, parent, onClick, char.ToUpper(name[0]) + name.Substring(1), x, -350).gameObject.AddComponent<CanvasGroup>();
     }
@@ -169,6 +169,6 @@ public static class Popups
         Builder.Button("Add50000ScoreClick", t, popup.Add50000ScoreClick, "DebugButton", 0, 0);
         Builder.Button("OpenRateUs", t, popup.OpenRateUs, "DebugButton", 0, -200);
         Builder.Button("OpenRevive", t, popup.OpenRevive, "DebugButton", 0, -400);
-        Close(popup);
+        AddCloseButton(popup);
     }
 }
