@@ -26,11 +26,11 @@ public static partial class ActionScene
         Add<DebugSettings>(root, ("StartingBlockIndex", 1), ("SpawnedEnemy", EnemyType.Common));
         var spawner = root.AddComponent<MonstersSpawner>();
 
-        var camera = Builder.Obj("camera", rootT);
-        camera.transform.localPosition = new Vector3(0, 0, -10f);
-        camera.tag = "MainCamera";
-        var cam = camera.AddComponent<Camera>();
-        cam.orthographicSize = 16f;
+        var cameraObject = Builder.Obj("camera", rootT);
+        cameraObject.transform.localPosition = new Vector3(0, 0, -10f);
+        cameraObject.tag = "MainCamera";
+        var camera = cameraObject.AddComponent<Camera>();
+        camera.orthographicSize = 16f;
 
         var spawnPoint = Builder.Obj("spawnPoint", rootT, 0, 16.5f).AddComponent<BoxCollider2D>();
         spawnPoint.size = new Vector2(14f, 0.5f);
@@ -57,7 +57,7 @@ public static partial class ActionScene
             ("EnemyDestroyer", enemies.destroyer), ("EnemyBarrier", enemies.barrier),
             ("EnemySplitter", enemies.splitter), ("EnemyKittyColaBall", enemies.cola));
         Set(spawner, ("spawnPoint", spawnPoint), ("blockDatas", BuildBlocks(holder.transform)));
-        BuildKitty(rootT, cam);
+        BuildKitty(rootT, camera);
 
         root.SetActive(true);
     }
@@ -86,12 +86,12 @@ public static partial class ActionScene
         out WarningElement warning)
     {
         // Canvas units are screen pixels from the bottom-left corner.
-        var hud = Builder.Ui("ActionUI", parent, 1080, 1920).gameObject;
+        var hud = Builder.Ui("ActionUI", parent, Screen.width, Screen.height).gameObject;
         canvas = hud.AddComponent<Canvas>();
         var ui = hud.AddComponent<ActionUIHandler>();
         var t = hud.transform;
 
-        var fade = Builder.Image("gameOverFade", t, null, 1080, 1920, 540, 960);
+        var fade = Builder.Image("gameOverFade", t, null, Screen.width, Screen.height, Screen.width / 2, Screen.height / 2);
         fade.color = new Color(0, 0, 0, 0);
         var score = Builder.Text("scoreText", t, "0", 540, 1780);
         var reloadParent = Builder.Ui("arrowReloadParent", t, 80, 80, 700, 240);
@@ -104,12 +104,12 @@ public static partial class ActionScene
         colaCount.material = new Material("ColaCount");
 
         var pause = Builder.Button("pauseButton", t, ui.OnPauseButtonClick, "pause_button", 990, 1830, 120, 120);
-        var tutorial = Builder.Ui("tutorialContent", t, 1080, 1920, 540, 960);
-        effectsLayer = Builder.Ui("effectsLayer", t, 1080, 1920);
+        var tutorial = Builder.Ui("tutorialContent", t, Screen.width, Screen.height, Screen.width / 2, Screen.height / 2);
+        effectsLayer = Builder.Ui("effectsLayer", t, Screen.width, Screen.height);
 
         Set(ui, ("scoreText", score), ("highlightColor", new Color(1f, 0.85f, 0.2f)),
             ("gameOverFade", fade), ("gameOverFadeAlpha", 0.6f),
-            ("arrowReloadImage", reloadImage), ("arrowReloadParent", (Transform)reloadParent),
+            ("arrowReloadImage", reloadImage), ("arrowReloadParent", reloadParent),
             ("warningElement", warning = WarningPrefab(holder, canvas)),
             ("ultimateButton", ultimate), ("colaCountImage", colaCount), ("_colasCountImages", Builder.Sprites("cola_count_", 0, 6)),
             ("pauseButton", pause), ("tutorialContent", tutorial), ("showReviveDelay", 1.5f));
@@ -117,7 +117,7 @@ public static partial class ActionScene
 
     static WarningElement WarningPrefab(Transform holder, Canvas canvas)
     {
-        var go = Builder.Ui("warningElement", holder, 900, 300, 540, 960).gameObject;
+        var go = Builder.Ui("warningElement", holder, 900, 300, Screen.width / 2, Screen.height / 2).gameObject;
         var text = Builder.Text("textField", go.transform, "", 0, 0);
         var messages = new GameObject[2];
         var ids = new[] { (e_WarningID.Next_Battle, AudioId.Warning_Next_Battle, "Next battle!"),

@@ -99,7 +99,7 @@ public static partial class ActionScene
     /// </summary>
     static T Step<T>(Transform holder, int order, float delay, float distance, string text) where T : TutorialStepContent
     {
-        var go = Builder.Ui(typeof(T).Name, holder, 1080, 1920).gameObject;
+        var go = Builder.Ui(typeof(T).Name, holder, Screen.width, Screen.height).gameObject;
         var step = go.AddComponent<T>();
         Button button;
         if (step is RenlaniaTutorialContent renlania)
@@ -107,13 +107,13 @@ public static partial class ActionScene
             button = Builder.Button("ultymateButton", go.transform, renlania.OnUltimateClick, "ultimate_button", 410, -810, 200, 200);
             Set(step, ("ultymateButton", button));
         }
-        else if (step is ArrowReloadContent reload)
+        else if (step is ArrowReloadContent)
         {
             button = Builder.Button("actionButton", go.transform, step.ReleaseGame, "ok_button", 0, -500, 400, 150);
             var parent = Builder.Ui("arrowReloadParent", go.transform, 80, 80, 160, -720);
             var image = Builder.Image("arrowReloadImage", parent, "arrow_reload", 80, 80);
             image.material = new Material("ArrowReload");
-            Set(step, ("arrowReloadImage", image), ("arrowReloadParent", (Transform)parent));
+            Set(step, ("arrowReloadImage", image), ("arrowReloadParent", parent));
         }
         else
         {
