@@ -51,7 +51,7 @@ namespace UnityEngine
                 near = Math.Max(near, Math.Min(t1, t2));
                 far = Math.Min(far, Math.Max(t1, t2));
             }
-            return near >= 0f && near <= far ? near : (float?)null;
+            return near >= 0f && near <= far ? near : null;
         }
     }
 

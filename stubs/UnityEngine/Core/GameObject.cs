@@ -50,9 +50,9 @@ namespace UnityEngine
             {
                 return;
             }
-            bool was = activeInHierarchy;
+            bool wasActive = activeInHierarchy;
             activeSelf = value;
-            Player.ActiveChanged(this, was);
+            Player.ActiveChanged(this, wasActive);
         }
 
         /// <summary>A [RequireComponent] type missing here is added first; Awake runs at once on an active object.</summary>

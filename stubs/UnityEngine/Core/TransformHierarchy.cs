@@ -34,7 +34,7 @@ namespace UnityEngine
             {
                 return;
             }
-            bool was = gameObject.activeInHierarchy;
+            bool wasActive = gameObject.activeInHierarchy;
             var worldPosition = worldPositionStays ? position : default;
             var worldRotation = worldPositionStays ? rotation : default;
             var worldScale = worldPositionStays ? lossyScale : default;
@@ -53,7 +53,7 @@ namespace UnityEngine
                     parentScale.y != 0 ? worldScale.y / parentScale.y : localScale.y,
                     parentScale.z != 0 ? worldScale.z / parentScale.z : localScale.z);
             }
-            Player.ActiveChanged(gameObject, was);
+            Player.ActiveChanged(gameObject, wasActive);
         }
 
         public void SetAsLastSibling()
