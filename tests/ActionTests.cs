@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs of the action phase, played through the host as a player would.</summary>
-public class ActionJobTests
+/// <summary>The action phase, played through the host as a player would.</summary>
+public class ActionTests
 {
     private static KittyController Kitty => Game.Roots.ActionRoot.Kitty;
 
@@ -145,7 +145,7 @@ public class ActionJobTests
         Game.Settings.ColaAmount = 1;
         Game.Roots.ActionRoot.ActionUI.EnableUltimateButton();
         var blobs = Enumerable.Range(0, 3).Select(i => TestGame.Spawn<EnemyCommon>(EnemyType.Common, -4 + 4 * i, 6, EnemySubtype.Red)).ToList();
-        var camera = Camera.main.transform.position;
+        var cameraPosition = Camera.main.transform.position;
         game.Run("click ultimateButton").Wait(0.85f);
         Assert.Equal(0, Game.Settings.ColaAmount);
         Assert.Contains("[audio] Audio/Sound/Knight_VO/Attack", game.Output);
@@ -153,9 +153,9 @@ public class ActionJobTests
         Assert.Null(TestGame.Find("comboText"));
         Assert.Equal("", TestGame.Find<Text>("comboCountTextField").text);
         Assert.False(TestGame.Find<Button>("ultimateButton").interactable);
-        Assert.NotEqual(camera, Camera.main.transform.position);
+        Assert.NotEqual(cameraPosition, Camera.main.transform.position);
         game.Wait(1);
-        Assert.Equal(camera, Camera.main.transform.position);
+        Assert.Equal(cameraPosition, Camera.main.transform.position);
 
         game.Wait(12);
         Assert.True(TestGame.Find<Button>("ultimateButton").interactable);

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs of the loading screen, the menu and its popups, as a player sees them.</summary>
-public class MenuJobTests
+/// <summary>The loading screen, the menu and its popups, as a player sees them.</summary>
+public class MenuTests
 {
     [Fact]
     public void StartShowsTheLogoThenTheMenuAfterTheDelay()

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>The rules the jobs rest on, each through the game's own classes.</summary>
+/// <summary>The rules the game rests on, each through its own classes.</summary>
 public class RuleTests
 {
     [Fact]
@@ -50,8 +50,8 @@ public class RuleTests
         Assert.Equal(1, Offer(16, newSession: false));
         Assert.Equal(1, Offer(15));
         Assert.Equal(2, Offer(16));
-        Assert.Equal(3, Offer(24));
-        Assert.Equal(3, Offer(40));
+        Assert.Equal(RateUsController.ALLOWED_RATE_US_PER_PLAYER, Offer(24));
+        Assert.Equal(RateUsController.ALLOWED_RATE_US_PER_PLAYER, Offer(40));
     }
 
     [Fact]

@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The UI effects, the raycast input and the helpers (jobs 24 to 26), as a player or a caller sees them.</summary>
-public class UiAndHelperJobTests
+/// <summary>The UI effects, the raycast input and the helpers, as a player or a caller sees them.</summary>
+public class UiAndHelperTests
 {
     const float Frame = 1f / 60;
 
